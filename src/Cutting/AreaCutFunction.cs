@@ -31,10 +31,12 @@ namespace Cutting
 
         protected override void CreateCutter() {
             _cutBase = new DirectCutter(_cutArea, _videoTrack.FirstFrame.FileName, _videoTrack.LastFrame.FileName, _framesToCut, _libraryFramesToCut);
+            _cutBase.OutputDirectory = _outputDirectory;
 
         }
         protected override bool GetOutputDirectory()
         {
+            _cutArea = new BaseArea(_videoTrack.FirstFrame.Start, _videoTrack.LastFrame.End);
             Select muxerForm = new Select();
 
             muxerForm.Text = "Choose output directory";

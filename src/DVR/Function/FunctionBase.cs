@@ -37,7 +37,7 @@ namespace DVR.Function {
         /// are processed.
         /// </summary>
         /// <returns>true if setup was successful, else false</returns>
-        public virtual bool Setup(VideoTrackList tracks) { return false; }
+        public virtual bool Setup(VideoTrackList tracks) { _videoTracks = tracks; return false; }
         /// <summary>
         /// This function must be overriden. It is the very main function. It builds
         /// up the structure to apply the function to all opened folders.

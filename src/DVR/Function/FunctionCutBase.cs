@@ -27,6 +27,7 @@ namespace DVR.Function {
         /// result is false if any single track failed.
         /// </summary>
         public override bool Setup(VideoTrackList tracks) {
+            base.Setup(tracks);
             bool ret = true;
             foreach (VideoTrack track in tracks) {
                 ret &= TrackSetup(track);
@@ -35,6 +36,28 @@ namespace DVR.Function {
         }
         #endregion // Public Methods
         #region FuncBase Overrides
+        /// <summary>
+        /// Cuts each track. Stops with false when a track gets no output directory, target file
+        /// system or media info; a failed cut sets Error.
+        /// </summary>
+        public override bool Run() {
+            foreach (VideoTrack track in VideoTracks) {
+                _videoTrack = track;
+                if (!GetOutputDirectory() || !CheckTargetFileSystem() || !CreateMediaInfo(track))
+                    return false;
+                CreateCutter();
+                CreateFrameChecker();
+                CreateWriter();
+                if (_cutBase != null) {
+                    _cutBase.Progress += OnCutBase_Progress;
+                    if (!_cutBase.Cut())
+                        Error = true;
+                }
+                TrackRun(track);
+                TrackDone(track);
+            }
+            return !Error;
+        }
         protected override bool TrackSetup(VideoTrack track) {
             base.TrackSetup(track);
             return true;
@@ -63,10 +86,9 @@ namespace DVR.Function {
                     // A sector size of 4 or less skips the cluster arithmetic and uses a fixed
                     // limit of 2044 MB.
                     if (ulong.Parse(VolumeInfo.GetDriveFreeSpace(driveLetter).SectorSize) > 4) {
-                        // Megabytes per cluster comes from integer division, so clusters under 1
-                        // MB give 0 and the limit becomes 0.
-                        under2GB = (uint)((ulong.Parse(VolumeInfo.GetDriveFreeSpace(driveLetter).BytesPerCluster) / 1024 / 1024) * ulong.Parse(VolumeInfo.GetDriveFreeSpace(driveLetter).AvailableClusters));
-                        over2GB = (uint)((ulong.Parse(VolumeInfo.GetDriveFreeSpace(driveLetter).BytesPerCluster) / 1024 / 1024) * ulong.Parse(VolumeInfo.GetDriveFreeSpace(driveLetter).TotalClusters));
+                        // Clusters times bytes per cluster, then to megabytes.
+                        under2GB = (uint)(ulong.Parse(VolumeInfo.GetDriveFreeSpace(driveLetter).BytesPerCluster) * ulong.Parse(VolumeInfo.GetDriveFreeSpace(driveLetter).AvailableClusters) / 1024 / 1024);
+                        over2GB = (uint)(ulong.Parse(VolumeInfo.GetDriveFreeSpace(driveLetter).BytesPerCluster) * ulong.Parse(VolumeInfo.GetDriveFreeSpace(driveLetter).TotalClusters) / 1024 / 1024);
                     } else {
                         under2GB = 2044;
                         over2GB = 0;
@@ -95,9 +117,13 @@ namespace DVR.Function {
         }
 
         protected virtual bool GetOutputDirectory() {
-            return false;
+            return !string.IsNullOrEmpty(_outputDirectory);
         }
+        /// <summary>
+        /// The cut that keeps the original container.
+        /// </summary>
         protected virtual void CreateCutter() {
+            _cutBase = new MergeCutterTSs(_videoTrack.ToCut(), _outputDirectory);
         }
 
         protected virtual void CreateFrameChecker() {

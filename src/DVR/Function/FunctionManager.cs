@@ -14,6 +14,7 @@ namespace DVR.Function {
         /// is cleared.
         /// </summary>
         private static bool _cancelled;
+        private static string _outputDirectory;
 
         public static event EventHandler OpenProgress;
         public static event ProgressHandler Progress;
@@ -62,6 +63,28 @@ namespace DVR.Function {
         #endregion
 
         #region Public Methods
+        /// <summary>
+        /// Runs the function of this assembly with the given name on the tracks.
+        /// </summary>
+        /// <returns>false for no tracks, no such function or a failed run</returns>
+        public static bool Execute(string name, VideoTrackList tracks) {
+            if (!HasTracks(tracks))
+                return false;
+            foreach (Type type in typeof(FunctionManager).Assembly.GetTypes()) {
+                if (type.IsAbstract || !type.IsSubclassOf(typeof(FunctionBase)))
+                    continue;
+                FunctionBase function = (FunctionBase)Activator.CreateInstance(type);
+                if (function.Name != name)
+                    continue;
+                function.OutputDirectory = _outputDirectory;
+                Attach(function);
+                RaiseOpenProgress(function);
+                bool result = function.Setup(tracks) && Execute(function);
+                return Detach(function) && result;
+            }
+            return false;
+        }
+
         public static void ConvertToTS(VideoTrackList tracks) {
         }
 
@@ -69,6 +92,7 @@ namespace DVR.Function {
         }
 
         public static void CutDevice(VideoTrackList tracks) {
+            Execute("CutTSEx", tracks);
         }
 
         public static void Demux(VideoTrackList tracks) {
@@ -113,6 +137,13 @@ namespace DVR.Function {
         #endregion
 
         #region Public Properties
+        /// <summary>
+        /// Handed to each function before its Setup.
+        /// </summary>
+        public static string OutputDirectory {
+            get { return _outputDirectory; }
+            set { _outputDirectory = value; }
+        }
         public static bool Cancelled {
             get { return _cancelled; }
             set { _cancelled = value; }

@@ -1,0 +1,7 @@
+namespace DVR.Getter {
+    /// <summary>
+    /// Checks the frames of a cut.
+    /// </summary>
+    public interface IFrameChecker {
+    }
+}
