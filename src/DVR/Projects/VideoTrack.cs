@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using DVR.Basics;
+using DVR.TS;
 
 namespace DVR.Projects {
     /// <summary>
@@ -8,7 +9,6 @@ namespace DVR.Projects {
     /// </summary>
     public class VideoTrack {
         #region Members
-        private const int PacketSize = 188;
         private string _name;
         private HandlingId _handlingId;
         private List<MpgFile> _files = new List<MpgFile>();
@@ -29,8 +29,8 @@ namespace DVR.Projects {
         public List<CutArea> ToCutDemux() {
             List<CutArea> areas = new List<CutArea>();
             foreach (CutArea area in _areas) {
-                long end = (area.End + PacketSize - 1) / PacketSize * PacketSize;
-                areas.Add(new CutArea(area.FileName, area.Start - area.Start % PacketSize, end));
+                long end = (area.End + TSreader.PacketSize - 1) / TSreader.PacketSize * TSreader.PacketSize;
+                areas.Add(new CutArea(area.FileName, area.Start - area.Start % TSreader.PacketSize, end));
             }
             return areas;
         }
