@@ -78,6 +78,7 @@ namespace Tests {
         public void CutOriginalWritesTheMarkedAreasOfATrackIntoOneFile() {
             Assert.True(FunctionManager.Execute("CutOriginal", Tracks(Track(HandlingId.Demux, new CutArea(_a, 10, 400), new CutArea(_b, 0, 50)))));
             Assert.Equal(Bytes(_a, 10, 400).Concat(Bytes(_b, 0, 50)), Output("a.ts"));
+            Assert.Equal(100, _progress.Last());
         }
 
         [Theory]

@@ -37,31 +37,32 @@ namespace Cutting
         protected override bool GetOutputDirectory()
         {
             _cutArea = new BaseArea(_videoTrack.FirstFrame.Start, _videoTrack.LastFrame.End);
-            Select muxerForm = new Select();
-
-            muxerForm.Text = "Choose output directory";
-            // Areas larger than 1 GiB (1073741824 bytes) go into a subfolder named after the video
-            // file. Smaller ones are written straight to the chosen path.
-            if (_cutArea.Size > 1073741824L)
+            using (Select muxerForm = new Select())
             {
-                if (muxerForm.ShowDialog() == DialogResult.OK)
+                muxerForm.Text = "Choose output directory";
+                // Areas larger than 1 GiB (1073741824 bytes) go into a subfolder named after the video
+                // file. Smaller ones are written straight to the chosen path.
+                if (_cutArea.Size > 1073741824L)
                 {
-                    _outputDirectory = Path.Combine(muxerForm.setPath, Base.Video.FileName);
-                    // The user's TS choice decides the handling, and that handling is stored on
-                    // the current track.
-                    if (muxerForm.ConvertToTS) _videoTrack.HandlingId = HandlingId.CutDAOriginalTS;
-                    else _videoTrack.HandlingId = HandlingId.CutDAOriginal;
-                    return true;
+                    if (muxerForm.ShowDialog() == DialogResult.OK)
+                    {
+                        _outputDirectory = Path.Combine(muxerForm.setPath, Base.Video.FileName);
+                        // The user's TS choice decides the handling, and that handling is stored on
+                        // the current track.
+                        if (muxerForm.ConvertToTS) _videoTrack.HandlingId = HandlingId.CutDAOriginalTS;
+                        else _videoTrack.HandlingId = HandlingId.CutDAOriginal;
+                        return true;
+                    }
                 }
-            }
-            else
-            {
-                if (muxerForm.ShowDialog() == DialogResult.OK)
+                else
                 {
-                    _outputDirectory = muxerForm.setPath;
-                    if (muxerForm.ConvertToTS) _videoTrack.HandlingId = HandlingId.CutDAOriginalTS;
-                    else _videoTrack.HandlingId = HandlingId.CutDAOriginal;
-                    return true;
+                    if (muxerForm.ShowDialog() == DialogResult.OK)
+                    {
+                        _outputDirectory = muxerForm.setPath;
+                        if (muxerForm.ConvertToTS) _videoTrack.HandlingId = HandlingId.CutDAOriginalTS;
+                        else _videoTrack.HandlingId = HandlingId.CutDAOriginal;
+                        return true;
+                    }
                 }
             }
             // Returns false when the user cancels the dialog.

@@ -76,12 +76,8 @@ namespace DVR.Function {
                     if (MessageBox.Show("Target is on FAT32 filesystem and cannot contain files larger 4 GB.\nThis might lead to corrupted files.\n\nContinue?", "Error", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)
                         return false;
                 } else {
-                    // Takes the first three characters of the output path, for example "D:\", and
-                    // appends each track's first file name to it.
-                    string driveLetter = OutputDirectory.Substring(0, 3);
-                    foreach (VideoTrack track in VideoTracks) {
-                        driveLetter += track.Files[0].FileName;
-                    }
+                    // The free space is read from the volume that holds the output directory.
+                    string driveLetter = OutputDirectory;
                     uint under2GB, over2GB;
                     // A sector size of 4 or less skips the cluster arithmetic and uses a fixed
                     // limit of 2044 MB.

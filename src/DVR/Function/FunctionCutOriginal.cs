@@ -57,7 +57,7 @@ namespace DVR.Function {
         protected override void TrackRun(VideoTrack track) {
             // Reports progress at most every 250 ms, timed per track through track.LastUpdate.
             if ((DateTime.Now - track.LastUpdate).TotalMilliseconds > 250) {
-                RaiseProgress(0);
+                RaiseProgress(_cutBase == null ? 0 : _cutBase.Percentage);
                 track.LastUpdate = DateTime.Now;
             }
         }
