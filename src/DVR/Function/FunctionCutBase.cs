@@ -77,24 +77,23 @@ namespace DVR.Function {
                         return false;
                 } else {
                     // The free space is read from the volume that holds the output directory.
-                    string driveLetter = OutputDirectory;
-                    uint under2GB, over2GB;
+                    uint freeMegabytes, totalMegabytes;
                     // A sector size of 4 or less skips the cluster arithmetic and uses a fixed
                     // limit of 2044 MB.
-                    if (ulong.Parse(VolumeInfo.GetDriveFreeSpace(driveLetter).SectorSize) > 4) {
+                    if (ulong.Parse(VolumeInfo.GetDriveFreeSpace(OutputDirectory).SectorSize) > 4) {
                         // Clusters times bytes per cluster, then to megabytes.
-                        under2GB = (uint)(ulong.Parse(VolumeInfo.GetDriveFreeSpace(driveLetter).BytesPerCluster) * ulong.Parse(VolumeInfo.GetDriveFreeSpace(driveLetter).AvailableClusters) / 1024 / 1024);
-                        over2GB = (uint)(ulong.Parse(VolumeInfo.GetDriveFreeSpace(driveLetter).BytesPerCluster) * ulong.Parse(VolumeInfo.GetDriveFreeSpace(driveLetter).TotalClusters) / 1024 / 1024);
+                        freeMegabytes = (uint)(ulong.Parse(VolumeInfo.GetDriveFreeSpace(OutputDirectory).BytesPerCluster) * ulong.Parse(VolumeInfo.GetDriveFreeSpace(OutputDirectory).AvailableClusters) / 1024 / 1024);
+                        totalMegabytes = (uint)(ulong.Parse(VolumeInfo.GetDriveFreeSpace(OutputDirectory).BytesPerCluster) * ulong.Parse(VolumeInfo.GetDriveFreeSpace(OutputDirectory).TotalClusters) / 1024 / 1024);
                     } else {
-                        under2GB = 2044;
-                        over2GB = 0;
+                        freeMegabytes = 2044;
+                        totalMegabytes = 0;
                     }
                     foreach (VideoTrack track in VideoTracks) {
-                        foreach (MpgFile _t in track.Files) {
-                            FileInfo info = new FileInfo(_t.FileName);
+                        foreach (MpgFile file in track.Files) {
+                            FileInfo info = new FileInfo(file.FileName);
                             // Sizes are compared in megabytes with a 5 MB margin. For example, a
                             // 2100 MB file gives 2095, which is over 2044.
-                            if (info.Length > 0 && ((info.Length / 1024 / 1024) - 5) > under2GB) {
+                            if (info.Length > 0 && ((info.Length / 1024 / 1024) - 5) > freeMegabytes) {
                                 if (MessageBox.Show("Target is on FAT32 filesystem and cannot contain files larger 4 GB.\nThis might lead to corrupted files.\n\nContinue?", "Error", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)
                                     return false;
                                 // Only the first oversized file of each track is asked about.
