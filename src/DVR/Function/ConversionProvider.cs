@@ -7,7 +7,7 @@ namespace DVR.Function {
     /// </summary>
     public class ConversionProvider {
         #region public
-        public static CutBase GetConversion(int ReceiverId) {
+        public static CutBase GetConversion(int receiverId) {
             return null;
         }
 
