@@ -46,7 +46,7 @@ namespace Cutting
                 {
                     if (muxerForm.ShowDialog() == DialogResult.OK)
                     {
-                        _outputDirectory = Path.Combine(muxerForm.setPath, Base.Video.FileName);
+                        _outputDirectory = Path.Combine(muxerForm.SelectedPath, Base.Video.FileName);
                         // The user's TS choice decides the handling, and that handling is stored on
                         // the current track.
                         if (muxerForm.ConvertToTS) _videoTrack.HandlingId = HandlingId.CutDAOriginalTS;
@@ -58,7 +58,7 @@ namespace Cutting
                 {
                     if (muxerForm.ShowDialog() == DialogResult.OK)
                     {
-                        _outputDirectory = muxerForm.setPath;
+                        _outputDirectory = muxerForm.SelectedPath;
                         if (muxerForm.ConvertToTS) _videoTrack.HandlingId = HandlingId.CutDAOriginalTS;
                         else _videoTrack.HandlingId = HandlingId.CutDAOriginal;
                         return true;

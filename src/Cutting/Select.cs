@@ -34,7 +34,7 @@ namespace Cutting
         /// <summary>
         /// The output folder.
         /// </summary>
-        public string setPath
+        public string SelectedPath
         {
             get { return _path.Text; }
         }
